@@ -20,11 +20,12 @@ public class Jobs {
 	static GameObject[] Enemies => Engine.objects.Where(o => o.tag == "Enemy" && o.activeSelf).ToArray();
 	static Spawner[] Spawners => Engine.objects.Select(o => o.GetComponent<Spawner>()).Where(s => s != null).ToArray();
 
+	static void EnemyAtPlayer() => Object.Instantiate(Spawners[0].creep[0], new Vector2(0, 0), Quaternion.identity);
+
 	// An attack key, then n enemies at the player.
 	static void Kill(int n) {
 		Go("A");
-		var creep = Spawners[0].creep[0];
-		for (int i = 0; i < n; i++) Object.Instantiate(creep, new Vector2(0, 0), Quaternion.identity);
+		for (int i = 0; i < n; i++) EnemyAtPlayer();
 		Go("A");
 	}
 
@@ -118,7 +119,7 @@ public class Jobs {
 		Assert.Contains("skills 1 power 0 ", Go("Space"));
 		Assert.True(pa.skillEffect.activeSelf && pa.shaker.activeSelf && pa.Skill.enabled && pa.thunder1[1].bools["Active"]);
 		Assert.False(pa.fullPower.activeSelf);
-		Object.Instantiate(Spawners[0].creep[0], new Vector2(0, 0), Quaternion.identity);
+		EnemyAtPlayer();
 		Assert.StartsWith("score 21 ", Go(""));
 		Go("7");
 		Assert.False(pa.skillEffect.activeSelf || pa.shaker.activeSelf || pa.Skill.enabled || pa.thunder1[0].bools["Active"]);
