@@ -242,15 +242,17 @@ namespace UnityEngine {
 						}
 					}
 				touching = now;
-				for (int i = 0; i < objects.Count; i++)
-					for (int j = 0; j < objects[i].comps.Count; j++)
-						if (!objects[i].dead && objects[i].activeSelf && objects[i].comps[j] is MonoBehaviour m && m.enabled) {
+				for (int i = 0; i < objects.Count; i++) {
+					var o = objects[i];
+					for (int j = 0; j < o.comps.Count; j++)
+						if (!o.dead && o.activeSelf && o.comps[j] is MonoBehaviour m && m.enabled) {
 							if (!m.started) {
 								m.started = true;
 								m.Send("Start");
 							}
 							m.Send("Update");
 						}
+				}
 				foreach (var w in waiting.ToList())
 					if (w.by.Dead || w.at <= time) {
 						waiting.Remove(w);
