@@ -38,8 +38,7 @@ public class Spawner : MonoBehaviour {
 				randomCreep = 0;
 			}
 			// Every enemy appears at the spawner's own start position.
-			Vector2 spawnPosition = new Vector2(spawnValues.x,spawnValues.y);
-			GameObject go = Instantiate(creep[randomCreep],spawnPosition,Quaternion.identity) as GameObject;
+			Instantiate(creep[randomCreep],spawnValues,Quaternion.identity);
 			yield return new WaitForSeconds (spawnWait);
 		}
 	}
