@@ -4,7 +4,7 @@ using UnityEngine.SceneManagement;
 public class ControlGameScene : MonoBehaviour {
 
 	/// <summary>
-	/// Reloads the gameplay scene by name; the name must match a scene in the build settings.
+	/// Loads the gameplay scene by name; the name must match a scene in the build settings.
 	/// </summary>
 	public void Play () {
 		SceneManager.LoadScene("Gameplay");
